@@ -21,12 +21,12 @@ public static class Program
             float Number(int i) => float.Parse(words[i], CultureInfo.InvariantCulture);
             if (words[0] == "tap")
                 Scenes.Tap(new Vector2(Number(1), Number(2)));
-            else if (words[0] == "press")
+            else if (words[0] == "press" && GameObject.Find(words[1]) != null)
                 Scenes.Press(words[1]);
             else if (words[0] == "wait")
                 Scenes.Wait(Number(1));
             else
-                Console.WriteLine("unknown command: " + line);
+                Console.WriteLine("unknown command or button: " + line);
             Console.WriteLine(line + " -> " + Scenes.Show());
         }
     }
