@@ -312,14 +312,14 @@ namespace UnityEngine
 
         internal static MethodInfo Method(Type type, string name, int count)
         {
-            var key = (type, name, count);
-            if (!methods.ContainsKey(key))
+            if (!methods.TryGetValue((type, name, count), out MethodInfo found))
             {
-                for (Type t = type; t != null && methods.GetValueOrDefault(key) == null; t = t.BaseType)
-                    methods[key] = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
+                for (Type t = type; t != null && found == null; t = t.BaseType)
+                    found = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
                         .FirstOrDefault(m => m.Name == name && m.GetParameters().Length == count);
+                methods[(type, name, count)] = found;
             }
-            return methods[key];
+            return found;
         }
     }
 }

@@ -123,7 +123,14 @@ namespace UnityEngine
 
         Vector2 Center => new Vector2(transform.position.x + offset.x, transform.position.y + offset.y);
 
-        Vector2 Half => new Vector2(((BoxCollider2D)this).size.x * Math.Abs(transform.localScale.x) / 2, ((BoxCollider2D)this).size.y * Math.Abs(transform.localScale.y) / 2);
+        Vector2 Half
+        {
+            get
+            {
+                Vector2 size = ((BoxCollider2D)this).size;
+                return new Vector2(size.x * Math.Abs(transform.localScale.x) / 2, size.y * Math.Abs(transform.localScale.y) / 2);
+            }
+        }
 
         internal float Distance(Vector2 point)
         {
@@ -172,8 +179,9 @@ namespace UnityEngine
         internal static void Step()
         {
             var now = new HashSet<(Collider2D, Collider2D)>();
-            foreach (Collider2D a in Colliders())
-                foreach (Collider2D b in Colliders())
+            List<Collider2D> colliders = Colliders().ToList();
+            foreach (Collider2D a in colliders)
+                foreach (Collider2D b in colliders)
                     if (a.gameObject != b.gameObject && a.Overlaps(b))
                         now.Add((a, b));
             foreach (var (a, b) in now.Where(pair => !contacts.Contains(pair)).ToList())
