@@ -12,6 +12,16 @@ public class LevelTests : GameTest
         Scenes.Touch(TouchPhase.Ended, Scenes.At(toX, toY));
     }
 
+    /// <summary>
+    /// Drags the needle from (-2, 0) away from the haystack: it must snap back and cost a heart.
+    /// </summary>
+    static void DropOutside(GameObject needle)
+    {
+        Drag(-2, 0, 0, -3);
+        Assert.Equal(-2, needle.transform.position.x);
+        Assert.True(Broken(1));
+    }
+
     static Sprite Art(string name) => Resources.Load<Sprite>(name);
 
     [Fact]
@@ -162,9 +172,7 @@ public class LevelTests : GameTest
         DragAndDrop level = Level<DragAndDrop>();
         level.needle = Scenes.Answer("needle", "RightAnswer", -2, 0);
         level.heystack = Scenes.Answer("heystack", "Untagged", 2, 3);
-        Drag(-2, 0, 0, -3);
-        Assert.Equal(-2, level.needle.transform.position.x);
-        Assert.True(Broken(1));
+        DropOutside(level.needle);
         Scenes.Touch(TouchPhase.Began, Scenes.At(-2, 0));
         Scenes.Touch(TouchPhase.Moved, Scenes.At(2, 3));
         Assert.Equal(3, level.needle.transform.position.y, 3);
@@ -257,9 +265,7 @@ public class LevelTests : GameTest
         level.heystack = Scenes.Answer("heystack", "Untagged", 2, 3);
         Animator animator = level.heystack.AddComponent<Animator>();
         animator.lengths["Play"] = 2;
-        Drag(-2, 0, 0, -3);
-        Assert.Equal(-2, level.needle.transform.position.x);
-        Assert.True(Broken(1));
+        DropOutside(level.needle);
         Drag(-2, 0, 2, 3);
         Assert.Equal(new[] { "Play" }, animator.played);
         Scenes.Wait(1.5f);
