@@ -35,9 +35,9 @@ public class BrustBaloons : AbstractAnswersController
             }
         }
     }
-    protected override void AnswerClickedUp(bool correct, GameObject o)
+    protected override void ClickedUp(Vector2 position, int fingerId)
     {
-        if (!won)
+        if (!won && list.Count > 0)
         {
             Debug.Log("minus");
             list.Clear();

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class clickDetector : AbstractAnswersController {
 	/// <summary>
-	/// Static, so the count is shared by every instance and persists across scenes.
+	/// Static, so the count is shared by every instance; it starts again after a win.
 	/// </summary>
 	private static int clicks = 0;
 
@@ -15,6 +15,7 @@ public class clickDetector : AbstractAnswersController {
 			clicks =0;
 		}
 		if(clicks >= 3){
+				clicks = 0;
 				AnswerCorrect();}
 	}
 }

@@ -66,6 +66,10 @@ public class LevelTests : GameTest
             Scenes.Answer("balloon" + i, "answer", 2 * i, 0);
         Scenes.Tap(Scenes.At(-2, 0));
         Assert.True(Broken(1));
+        Scenes.Touch(TouchPhase.Began, Scenes.At(-2, 3));
+        Scenes.Touch(TouchPhase.Moved, Scenes.At(-2, 0));
+        Scenes.Touch(TouchPhase.Ended, Scenes.At(-2, 0));
+        Assert.True(Broken(2));
         Scenes.Touch(TouchPhase.Began, Scenes.At(-2, 0));
         Scenes.Touch(TouchPhase.Moved, Scenes.At(0, 0));
         Assert.False(Open("tapToContinue"));
@@ -290,5 +294,9 @@ public class LevelTests : GameTest
         Assert.False(Open("tapToContinue"));
         Scenes.Tap(Scenes.At(2, 0));
         Assert.True(Open("tapToContinue"));
+        SceneLoader.LoadScene("2");
+        Scenes.Answer("part", "PartialCorrectanswer", 0, 0).AddComponent<clickDetector>();
+        Scenes.Tap(Scenes.At(0, 0));
+        Assert.False(Open("tapToContinue"));
     }
 }
