@@ -24,7 +24,7 @@ public class DragAndFind : AbstractAnswersController
         else if (!o.GetComponent<Draggable>().moved)
         {
             AnswerWrong();
-            o.GetComponent<Draggable>().moved = false;
         }
+        o.GetComponent<Draggable>().moved = false;
     }
 }
