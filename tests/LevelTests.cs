@@ -66,9 +66,7 @@ public class LevelTests : GameTest
             Scenes.Answer("balloon" + i, "answer", 2 * i, 0);
         Scenes.Tap(Scenes.At(-2, 0));
         Assert.True(Broken(1));
-        Scenes.Touch(TouchPhase.Began, Scenes.At(-2, 3));
-        Scenes.Touch(TouchPhase.Moved, Scenes.At(-2, 0));
-        Scenes.Touch(TouchPhase.Ended, Scenes.At(-2, 0));
+        Drag(-2, 3, -2, 0);
         Assert.True(Broken(2));
         Scenes.Touch(TouchPhase.Began, Scenes.At(-2, 0));
         Scenes.Touch(TouchPhase.Moved, Scenes.At(0, 0));
