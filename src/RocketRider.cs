@@ -43,7 +43,7 @@ public class RocketRider : AbstractAnswersController
     {
         if (!canMove)
             return;
-        if (o.gameObject.CompareTag("RightAnswer"))
+        if (o.CompareTag("RightAnswer"))
         {
             o.transform.position = pos - o.GetComponent<Draggable>().DiffPos;
             o.GetComponent<Draggable>().moved = true;

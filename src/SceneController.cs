@@ -208,8 +208,7 @@ public class SceneController : MonoBehaviour
     /// </summary>
     public string timetoString()
     {
-        string temp = DateTime.Now.Year + " " + DateTime.Now.DayOfYear; ;
-        return temp;
+        return DateTime.Now.Year + " " + DateTime.Now.DayOfYear;
     }
     /// <summary>
     /// Video hints: at most 3 per day and at least 15 minutes apart; the counters advance only in

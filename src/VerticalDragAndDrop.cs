@@ -13,7 +13,7 @@ public class VerticalDragAndDrop : AbstractAnswersController {
     	if (o.Equals(needle)) {
     		diffPos = pos - (Vector2)o.transform.position;	
     		// Remember the needle's start so a missed drop can send it back.
-    		initialPos = (Vector2)o.transform.position;
+    		initialPos = o.transform.position;
     	}
         if (!correct) AnswerWrong();
     }
