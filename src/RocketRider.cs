@@ -9,7 +9,7 @@ using UnityEngine;
 public class RocketRider : AbstractAnswersController
 {
     public GameObject rocket;
-    private SpriteRenderer r;
+    private SpriteRenderer way;
     private bool canMove = false;
 
     private bool disappeared;
@@ -18,7 +18,7 @@ public class RocketRider : AbstractAnswersController
     void Start()
     {
         base.Start();
-        r = GetComponent<SpriteRenderer>();
+        way = GetComponent<SpriteRenderer>();
         rocket.GetComponent<Draggable>().InitialPosition = rocket.transform.position;
     }
 
@@ -70,7 +70,7 @@ public class RocketRider : AbstractAnswersController
     private void AppearBack()
     {
         StopCoroutine("DisappearWay");
-        r.color = new Color(r.color.r, r.color.g, r.color.b, 1.0f);
+        way.color = new Color(way.color.r, way.color.g, way.color.b, 1.0f);
         disappeared = false;
     }
     private void OnTriggerEnter2D(Collider2D collider)
@@ -92,9 +92,9 @@ public class RocketRider : AbstractAnswersController
             while (opacity > 0)
             {
                 opacity -= 0.04f;
-                Color tmpColor = r.color;
+                Color tmpColor = way.color;
                 tmpColor.a = opacity;
-                r.color = tmpColor;
+                way.color = tmpColor;
                 yield return new WaitForSeconds(0.02f);
             }
             disappeared = true;

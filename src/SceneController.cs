@@ -25,11 +25,11 @@ public class SceneController : MonoBehaviour
     public Text levelText, timeText;
     private string levelTextFormat = "{0} OF {1}";
     private float timeElapsed;
+    public static float timeStart;
+    float timeSt;
     /// <summary>
     /// Popup is static and shared, so only the last instantiated popup is destroyed by resume.
     /// </summary>
-    public static float timeStart;
-    float timeSt;
     static GameObject popup;
     GameObject pauseMenu, hintMenu, gameOverMenu, _redScreen, newHint;
     GameObject buyPanel;
