@@ -66,7 +66,6 @@ namespace UnityEngine
             Host.objects.Add(this);
         }
 
-
         public bool activeInHierarchy => activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
         public void SetActive(bool value) => activeSelf = value;
